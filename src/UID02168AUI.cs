@@ -6,9 +6,6 @@ using Ixlelin.Framework.Business;
 using Ixlelin.Framework.UI;
 using System.Web.UI;
 using System.Web;
-using Ixlelin.Entity.USER;
-using Ixlelin.Entity.MASTER;
-using Ixlelin.Entity.PARAMS;
 using Ixlelin.Framework.Util;
 
 namespace Ixlelin.UserPanel 
