@@ -43,6 +43,11 @@ namespace UID02168A.Tests
 	/// </summary>
 	public class PageHost : MarshalByRefObject
 	{
+		public AppDomain Domain
+		{
+			get { return AppDomain.CurrentDomain; }
+		}
+
 		public string Page(string cDataDirectory, string cQuery, string cForm)
 		{
 			AppDomain.CurrentDomain.SetData("DataDirectory", cDataDirectory);
@@ -79,6 +84,15 @@ namespace UID02168A.Tests
 			}
 			Sql(File.ReadAllText(Path.Combine(cBase, "schema.sql")));
 			Sql("INSERT INTO ITEMTPM (ITEMTP_CODE, ITEMTP_NAME01, ZSECURITY_CODE1) VALUES ('A1', 'Apple', 'HQ'), ('B2', 'Banana', 'HQ'), ('C3', 'Cherry', 'HQ')");
+		}
+
+		/// <summary>
+		/// Runs a check in the application's domain, on the test database.
+		/// </summary>
+		protected static void InApplication(CrossAppDomainDelegate objCheck)
+		{
+			_Host.Domain.SetData("DataDirectory", AppDomain.CurrentDomain.GetData("DataDirectory"));
+			_Host.Domain.DoCallBack(objCheck);
 		}
 
 		/// <summary>
