@@ -399,23 +399,19 @@ namespace Dot.StreamObject
 		/// </summary>
 		public void SaveChanges(EntityObject objEntity)
 		{
-			string cTableName = TableName(objEntity.GetType());
+			Parameters.Clear();
 			string cWhere = objEntity.Verified ? KeyCondition(objEntity) : "";
-			if (!objEntity.Verified)
-			{
-				Parameters.Clear();
-			}
 			List<string> objColumns = new List<string>();
 			List<string> objNames = new List<string>();
 			foreach (KeyValuePair<PropertyInfo, AttributeMapping> objMapping in EntityObject.Mappings(objEntity.GetType()))
 			{
-				string cName = Bind(objMapping.Key.GetValue(objEntity, null));
-				objColumns.Add(objEntity.Verified ? objMapping.Value.ColumnName + " = " + cName : objMapping.Value.ColumnName);
-				objNames.Add(cName);
+				objColumns.Add(objMapping.Value.ColumnName);
+				objNames.Add(Bind(objMapping.Key.GetValue(objEntity, null)));
 			}
+			string cTableName = TableName(objEntity.GetType());
 			if (objEntity.Verified)
 			{
-				Select("UPDATE " + cTableName + " SET " + string.Join(", ", objColumns) + cWhere, 0, null);
+				Select("UPDATE " + cTableName + " SET (" + string.Join(", ", objColumns) + ") = (" + string.Join(", ", objNames) + ")" + cWhere, 0, null);
 			}
 			else
 			{

@@ -71,7 +71,7 @@ namespace Ixlelin.Framework
 
 		public string this[string cName]
 		{
-			get { string cValue; return cName != null && Values.TryGetValue(cName, out cValue) ? cValue : ""; }
+			get { string cValue; return Values.TryGetValue(cName, out cValue) ? cValue : ""; }
 			set { Values[cName] = value ?? ""; }
 		}
 
@@ -189,7 +189,7 @@ namespace Ixlelin.Framework
 
 		public string ToString(object objValue)
 		{
-			return Convert.ToString(objValue, CultureInfo.InvariantCulture) ?? "";
+			return Convert.ToString(objValue, CultureInfo.InvariantCulture);
 		}
 
 		public string ToDateTimeString(DateTime dValue)

@@ -55,7 +55,7 @@ namespace UID02168A.Tests
 			Assert.Equal("C3", Code(Post("ZZEventArgs", "RETRIEVE;LAST")));
 			Assert.Equal("B2", Code(Post("ZZEventArgs", "RETRIEVE;PREV", "Txt_ITEMTPM_ITEMTP_CODE", "C3")));
 			Assert.Equal("A1", Code(Post("ZZEventArgs", "RETRIEVE;CANCEL", "Txt_ITEMTPM_ITEMTP_CODE", "C3")));
-			Assert.Equal("ITEMTP_CODE DataEOF", Errors(Post("ZZEventArgs", "RETRIEVE;NEXT", "Txt_ITEMTPM_ITEMTP_CODE", "C3")).Replace("<li>", "").Replace("</li>", ""));
+			Assert.Equal("<li>ITEMTP_CODE DataEOF</li>", Errors(Post("ZZEventArgs", "RETRIEVE;NEXT", "Txt_ITEMTPM_ITEMTP_CODE", "C3")));
 			Assert.Contains("DataBOF", Errors(Post("ZZEventArgs", "RETRIEVE;PREV", "Txt_ITEMTPM_ITEMTP_CODE", "A1")));
 			Sql("INSERT INTO ZZSETTING VALUES ('ZZOrderByAsc', 'NO')");
 			Assert.Equal("C3", Code(Post("ZZEventArgs", "RETRIEVE;FIRST")));
