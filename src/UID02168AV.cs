@@ -190,8 +190,8 @@ bool z_bZZLOOKUP_ANY_COLUMN = objSetting.getBoolean("ZZLOOKUP_ANY_COLUMN","YES")
   ((AComponent)_WebOption).VIEW_STAGEU_CODE ="HIDDEN";
  }
 
- // These option keys are table-qualified column names. Render passes them straight into the where
- // clause, so they must match columns of the list query.
+ // These option keys are table-qualified column names. Render passes them into the where clause
+ // only when they stand among its list columns, so they must match columns of the list query.
  _WebOption.Add("ITEMTPM.ITEMTP_CODE",  _Captions.Caption(UID_CODE,"lbl_ITEMTP_CODE"));
  _WebOption.Add("ITEMTPM.ITEMTP_NAME01",  _Captions.Caption(UID_CODE,"lbl_ITEMTP_NAME01"));
 
@@ -459,13 +459,19 @@ on_quickfield += ";ITEMTPM.ITEMTP_NAME01" ;
 
 
 ZZTrace.Error("UID02168AV", "lookup_xxxxxx" + ((AComponent)_WebOption).Text);
+// The option comes from the request: it reaches the where clause only when each of its columns is
+// one of the list columns above. Any other option filters nothing.
+bool on_offered = true;
+foreach (string on_column in ((AComponent)_WebOption).Text.Split(';')) {
+   if (on_column != "" && (on_quickfield + ";").IndexOf(";" + on_column + ";") < 0) { on_offered = false; }
+}
 // An option that contains ";" is already a column list and is searched as any-column. The literal
 // ZZLOOKUP_ANY_COLUMN expands to both list columns. Any other option names a single column.
-if(((AComponent)_WebOption).Text.IndexOf(";") >= 0){
+if(on_offered && ((AComponent)_WebOption).Text.IndexOf(";") >= 0){
    _WebCellsPanel.AddXWhereClause("ZZLOOKUP_ANY_COLUMN",((AComponent)_WebOption).Text ,((AComponent)_WebLookup).Text); 
 }else if(((AComponent)_WebOption).Text == "ZZLOOKUP_ANY_COLUMN") {
    _WebCellsPanel.AddXWhereClause("ZZLOOKUP_ANY_COLUMN", on_quickfield,((AComponent)_WebLookup).Text); 
-} else {
+} else if (on_offered) {
    _WebCellsPanel.AddXWhereClause("",((AComponent)_WebOption).Text ,((AComponent)_WebLookup).Text); 
 }
 }

@@ -90,6 +90,9 @@ namespace UID02168A.Tests
 			cHtml = Post("ZZEventArgs", "RETRIEVE;LOOKUP", "Txt_Quick_Lookup", "an", "Txt_Quick_Field", "ZZLIVE.LOGON_ID");
 			Assert.Equal("A1", Code(cHtml));
 			Assert.Contains("<td>Cherry</td>", List(cHtml));
+			// A posted column list that is not made of the offered columns does not filter the list.
+			cHtml = Post("ZZEventArgs", "RETRIEVE;LOOKUP", "Txt_Quick_Lookup", "an", "Txt_Quick_Field", "ITEMTPM.ITEMTP_NAME01;ITEMTP_CODE");
+			Assert.Contains("<td>Cherry</td>", List(cHtml));
 		}
 
 		[Fact]
