@@ -117,7 +117,7 @@ namespace Ixlelin.UserPanel
            
             QueryRows dt = new QueryRows(Trans);
             dt.CommandText = objGetData1.SQLStatement;
-            dt.Top = 10;
+            dt.Top = objGetData.Restrict;
             dt.Open();
 
             Wxf objWxf = new Wxf();

@@ -39,6 +39,9 @@ namespace UID02168A.Tests
 			Assert.Equal(ZZGeneral.Base64Encoder("ITEMTP_CODE=B2"), objRow["PK_DATA"]);
 			Assert.Empty(Search("ADMIN", "ITEMTP_CODE", "Z").Wxf.Rows);
 			Assert.Equal("NotAccessRight", Assert.Single(Search("NOBODY").Exceptions).Logistic);
+			// Search reads as many rows as the caller's Top asks for, beyond ten.
+			Sql("WITH RECURSIVE N(I) AS (SELECT 10 UNION ALL SELECT I + 1 FROM N WHERE I < 19) INSERT INTO ITEMTPM (ITEMTP_CODE, ITEMTP_NAME01) SELECT 'X' || I, 'Item ' || I FROM N");
+			Assert.Equal(13, Search("ADMIN").Wxf.Rows.Count);
 		}
 	}
 }
