@@ -308,7 +308,6 @@ namespace Ixlelin.UserPanel
             else
             {
                 ITEMTPMEntity _EntityM = results[0];
-                Dot.StreamObject.ZZTrace.IXLELIN_DEBUG_LOG = true;
                 _Entity.ITEMTP_CODE = _EntityM.ITEMTP_CODE;
                 _Entity.ITEMTP_NAME01 = _EntityM.ITEMTP_NAME01;
                 _Entity.UZADD_DATE = _Convert.ToDateTimeString(_EntityM.ZADD_DATE);
