@@ -80,7 +80,7 @@ namespace Ixlelin.UserPanel
 					_XEventArgs.Data["LOOKUP_COLUMN_NAME"]="ITEMTP_CODE";
 					
 					_UID02168AV.ZZPanels["UID02168A","lookup"]=_UID02168AV.ZZLookup;
-					_UID02168AV.ZZPanels["UID02168A","column"]=_UID02168AV.ZZLookup;
+					_UID02168AV.ZZPanels["UID02168A","column"]="ITEMTPM.ITEMTP_CODE";
 					
 				}
 				
