@@ -65,7 +65,7 @@ private UID02168AE _UID02168AEntity = new UID02168AE();
 public void setValue()
 {
 
-_UID02168AEntity.ITEMTP_CODE =  _Convert.ToString(((WebTextBox)objITEMTPM_ITEMTP_CODE).Text);
+_UID02168AEntity.ITEMTP_CODE =  _Convert.ToString(objITEMTPM_ITEMTP_CODE.Text);
 // On the first request only (IsPostBack empty), a non-empty lnk_ITEMTPM_ITEMTP_CODE request value
 // replaces the typed code. This lets a link open the screen on a given item type. On postbacks the
 // text box always wins.
@@ -74,7 +74,7 @@ if (_STATUS_DATA["IsPostBack"] == "") {
       _UID02168AEntity.ITEMTP_CODE = ZZGeneral.XRequest("lnk_ITEMTPM_ITEMTP_CODE");
    }
 }
-_UID02168AEntity.ITEMTP_NAME01 =  _Convert.ToString(((WebTextBox)objITEMTPM_ITEMTP_NAME01).Text);
+_UID02168AEntity.ITEMTP_NAME01 =  _Convert.ToString(objITEMTPM_ITEMTP_NAME01.Text);
 
 
 }
@@ -90,21 +90,21 @@ public void getValue()
 // built in OnInit, so getValue must run after OnInit.
 objWebPanels["UID02168A",  "XITEMTP_CODE"] = _Convert.ToString(_UID02168AEntity.ITEMTP_CODE);
 
-((WebTextBox)objITEMTPM_ITEMTP_CODE).Text = _Convert.ToString(_UID02168AEntity.ITEMTP_CODE);
+objITEMTPM_ITEMTP_CODE.Text = _Convert.ToString(_UID02168AEntity.ITEMTP_CODE);
 
-((WebTextBox)objITEMTPM_ITEMTP_NAME01).Text = _Convert.ToString(_UID02168AEntity.ITEMTP_NAME01);
+objITEMTPM_ITEMTP_NAME01.Text = _Convert.ToString(_UID02168AEntity.ITEMTP_NAME01);
 
-((WebCaption)objITEMTPM_USECURITY_CODE1).Text = _UID02168AEntity.USECURITY_CODE1;
-((WebCaption)objITEMTPM_USECURITY_CODE2).Text = _UID02168AEntity.USECURITY_CODE2;
-((WebCaption)objITEMTPM_USECURITY_CODE3).Text = _UID02168AEntity.USECURITY_CODE3;
-((WebCaption)objITEMTPM_USECURITY_CODE4).Text = _UID02168AEntity.USECURITY_CODE4;
-((WebCaption)objITEMTPM_USECURITY_CODE5).Text = _UID02168AEntity.USECURITY_CODE5;
-((WebCaption)objITEMTPM_USECURITY_CODE6).Text = _UID02168AEntity.USECURITY_CODE6;
-((WebCaption)objITEMTPM_USECURITY_RIGHT).Text = _UID02168AEntity.USECURITY_RIGHT.ToString();
-((WebCaption)objITEMTPM_UZADD_DATE).Text = _UID02168AEntity.UZADD_DATE;
-((WebCaption)objITEMTPM_UZADD_USER).Text = _UID02168AEntity.UZADD_USER;
-((WebCaption)objITEMTPM_UZCHG_DATE).Text = _UID02168AEntity.UZCHG_DATE;
-((WebCaption)objITEMTPM_UZCHG_USER).Text = _UID02168AEntity.UZCHG_USER;
+objITEMTPM_USECURITY_CODE1.Text = _UID02168AEntity.USECURITY_CODE1;
+objITEMTPM_USECURITY_CODE2.Text = _UID02168AEntity.USECURITY_CODE2;
+objITEMTPM_USECURITY_CODE3.Text = _UID02168AEntity.USECURITY_CODE3;
+objITEMTPM_USECURITY_CODE4.Text = _UID02168AEntity.USECURITY_CODE4;
+objITEMTPM_USECURITY_CODE5.Text = _UID02168AEntity.USECURITY_CODE5;
+objITEMTPM_USECURITY_CODE6.Text = _UID02168AEntity.USECURITY_CODE6;
+objITEMTPM_USECURITY_RIGHT.Text = _UID02168AEntity.USECURITY_RIGHT.ToString();
+objITEMTPM_UZADD_DATE.Text = _UID02168AEntity.UZADD_DATE;
+objITEMTPM_UZADD_USER.Text = _UID02168AEntity.UZADD_USER;
+objITEMTPM_UZCHG_DATE.Text = _UID02168AEntity.UZCHG_DATE;
+objITEMTPM_UZCHG_USER.Text = _UID02168AEntity.UZCHG_USER;
 
 }
             
