@@ -358,9 +358,6 @@ namespace Ixlelin.UserPanel
 			// DbName must be set here, before Process builds the StreamContext from it.
 			DbName=_UID02168AV.DbName;
 			
-			
-			DbName=_UID02168AV.DbName;
-			
 			ZZEventArgs = _UID02168AV.ZZEventArgs;
 			
 			ZZVIEW_STATUS_CODE = _UID02168AV.ZZVIEW_STATUS_CODE;
