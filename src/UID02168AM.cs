@@ -173,8 +173,6 @@ namespace Ixlelin.UserPanel
                 return _Entity;
             }
 
-            List<UID02168AE> objContainer = new List<UID02168AE>();
-            
             //Make Criteria SCode
             CriteriaRetrieve objRetrieveEntity = new CriteriaRetrieve(typeof(ITEMTPMEntity));
             objRetrieveEntity.Top = objEventArgs.Top;
@@ -345,9 +343,6 @@ namespace Ixlelin.UserPanel
 
             ITEMTPMEntity _EntityM = new ITEMTPMEntity();
             
-            ZZHDKeyLib objHDKEYMaster = new ZZHDKeyLib();
-            objHDKEYMaster.Trans = base.Trans;
-
             _EntityM.ITEMTP_CODE = _Entity.ITEMTP_CODE;
             base.Trans.RetrieveEntity(_EntityM);
 

@@ -202,9 +202,6 @@ bool z_bZZLOOKUP_ANY_COLUMN = objSetting.getBoolean("ZZLOOKUP_ANY_COLUMN","YES")
 _WebLookup.XWebOption  = _WebOption ;
 oWindow.AddLookUp((AComponent)_WebLookup);
 ///=========================================================
-XOption  objXOption  = new XOption();
-objXOption.UID_CODE =UID_CODE;
-objXOption.Trans =Trans ;
 XDepend   objXDepend  = new XDepend();
 objXDepend.UID_CODE =UID_CODE;
 objXDepend.Trans =Trans ;
@@ -350,8 +347,6 @@ oXForm.AddObject((AComponent)objDATA_VFS_UXDIR_CODE);
 ((AComponent)objITEMTPM_XUID_CODE).Caption = _Captions.Caption(UID_CODE,"lbl_XUID_CODE");
 ((AComponent)objITEMTPM_XUID_CODE).Text = "UID02168A";
 oXForm.AuthObject((AComponent)objITEMTPM_XUID_CODE);
-
-string z_sZZUID_CODE = _Captions.Caption(UID_CODE,"lbl_XUID_CODE");
 
 // Dependencies must be processed before the form is added to the window, so the form carries them
 // when it is initialised.

@@ -537,15 +537,4 @@ namespace Ixlelin.Framework
 			Depends = Trans.Select("SELECT * FROM ZZDEPEND WHERE UID_CODE = @p0", UID_CODE);
 		}
 	}
-
-	public class XOption
-	{
-		public string UID_CODE { get; set; }
-		public StreamContext Trans { get; set; }
-	}
-
-	public class ZZHDKeyLib
-	{
-		public StreamContext Trans { get; set; }
-	}
 }
