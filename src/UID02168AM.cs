@@ -109,14 +109,14 @@ namespace Ixlelin.UserPanel
             objGetData.Restrict = objEventArgs.Top + 1;
             objGetData.Process("QID02168A");
 
-            ZZQLite objGetData1 = objGetData.oZZQLite;
-            objGetData1.AddXWhereClause("", objEventArgs.Data["T1"], objEventArgs.Data["V1"]);
-            objGetData1.AddXWhereClause("", objEventArgs.Data["T2"], objEventArgs.Data["V2"]);
-            objGetData1.AddXWhereClause("", objEventArgs.Data["T3"], objEventArgs.Data["V3"]);
-            objGetData1.Make();
+            ZZQLite objZZQLite = objGetData.oZZQLite;
+            objZZQLite.AddXWhereClause("", objEventArgs.Data["T1"], objEventArgs.Data["V1"]);
+            objZZQLite.AddXWhereClause("", objEventArgs.Data["T2"], objEventArgs.Data["V2"]);
+            objZZQLite.AddXWhereClause("", objEventArgs.Data["T3"], objEventArgs.Data["V3"]);
+            objZZQLite.Make();
            
             QueryRows dt = new QueryRows(Trans);
-            dt.CommandText = objGetData1.SQLStatement;
+            dt.CommandText = objZZQLite.SQLStatement;
             dt.Top = objGetData.Restrict;
             dt.Open();
 
@@ -124,7 +124,7 @@ namespace Ixlelin.UserPanel
 
             objWxf.XDeclareStart();
             
-            foreach (AttributeMapping objAttribute in objGetData1.AttributeMappings)
+            foreach (AttributeMapping objAttribute in objZZQLite.AttributeMappings)
             {               
                 objWxf.XDeclare(objAttribute);
             }
@@ -140,7 +140,7 @@ namespace Ixlelin.UserPanel
                 PK_DATA = "";
                 objWxf.AddNew();
                 j = 0;
-                foreach (AttributeMapping objAttribute in objGetData1.AttributeMappings)
+                foreach (AttributeMapping objAttribute in objZZQLite.AttributeMappings)
                 {
                     data = dt[j];
                     objWxf[objAttribute.Name] = data;
@@ -240,8 +240,8 @@ namespace Ixlelin.UserPanel
                         string COLUMN_NAME = lookupDatas[i];
                         if (objEventArgs.Data.Count > 1)
                         {
-                            Condition objCondition1 = objCondition.NewCondition();
-                            objCondition1.Expression(COLUMN_NAME, LOOKUP_DATA);
+                            Condition objColumnCondition = objCondition.NewCondition();
+                            objColumnCondition.Expression(COLUMN_NAME, LOOKUP_DATA);
                         }
                         else
                         {
@@ -493,7 +493,7 @@ namespace Ixlelin.UserPanel
         }        
                
         
-        public UID02168AE UserDefine(XEventArgs cMethod, UID02168AE _Entity)
+        public UID02168AE UserDefine(XEventArgs objEventArgs, UID02168AE _Entity)
         {
             return _Entity;
         }
