@@ -396,31 +396,31 @@ objToolbar.DATA_STATUS_CODE = _UID02168AEntity.DATA_STATUS_CODE;
 objToolbar.Process();
 objWebBTNS  = objToolbar.XWebBTNS ;
 
-ZZBTNS ZZ;
+ZZBTNS objZZBTNS;
 ///-------------------------------------------
-ZZ = new ZZBTNS();
+objZZBTNS = new ZZBTNS();
 // Function buttons come from this screen's own set plus the shared VFS set.
-ZZ.BTNS_CODE ="UID02168A_FUNS;Basic_VFS";
-ZZ.UID_CODE=UID_CODE;
-ZZ.BTN_CLASS_CODE ="FUNS";
-ZZ.Trans=Trans;
-ZZ.DATA_STATUS_CODE = _UID02168AEntity.DATA_STATUS_CODE; 
-ZZ.Process();
+objZZBTNS.BTNS_CODE ="UID02168A_FUNS;Basic_VFS";
+objZZBTNS.UID_CODE=UID_CODE;
+objZZBTNS.BTN_CLASS_CODE ="FUNS";
+objZZBTNS.Trans=Trans;
+objZZBTNS.DATA_STATUS_CODE = _UID02168AEntity.DATA_STATUS_CODE; 
+objZZBTNS.Process();
 
-if(ZZ.BTNS !=null){
+if(objZZBTNS.BTNS !=null){
 }
 ///-------------------------------------------
-ZZ = new ZZBTNS();
-ZZ.BTNS_CODE ="ADVANCE;UID02168A";
-ZZ.UID_CODE=UID_CODE;
-ZZ.BTN_CLASS_CODE ="PRINT";
+objZZBTNS = new ZZBTNS();
+objZZBTNS.BTNS_CODE ="ADVANCE;UID02168A";
+objZZBTNS.UID_CODE=UID_CODE;
+objZZBTNS.BTN_CLASS_CODE ="PRINT";
 // Print buttons also depend on the view stage.
-ZZ.VIEW_STAGEU_CODE = ZZVIEW_STAGEU_CODE;
-ZZ.Trans=Trans;
-ZZ.DATA_STATUS_CODE = _UID02168AEntity.DATA_STATUS_CODE; 
-ZZ.Process();
+objZZBTNS.VIEW_STAGEU_CODE = ZZVIEW_STAGEU_CODE;
+objZZBTNS.Trans=Trans;
+objZZBTNS.DATA_STATUS_CODE = _UID02168AEntity.DATA_STATUS_CODE; 
+objZZBTNS.Process();
 
-if(ZZ.BTNS !=null){
+if(objZZBTNS.BTNS !=null){
 }
 ///============================================
 oWindow.AddToolBar( (AComponent) objWebBTNS );
