@@ -142,7 +142,7 @@ _STATUS_DATA["ZZUSQL_CODE"] = "QID02168A";
 // Trans must be set up after this line.
 Trans = new StreamContext(DbName);
 
-ZZTrace.Debug("UID02168AV", "...123456...---" + ZZLiveBlock);
+ZZTrace.Debug(ZFILE_NAME, "...123456...---" + ZZLiveBlock);
 XLiveManagement objLiveMan = XLiveManagement.getInstance();
 objLiveMan.DbName = DbName;
 // The logon id comes from the live block, and the security-field permission check later depends on
@@ -453,7 +453,7 @@ on_quickfield += ";ITEMTPM.ITEMTP_NAME01" ;
 
 
 
-ZZTrace.Error("UID02168AV", "lookup_xxxxxx" + ((AComponent)_WebOption).Text);
+ZZTrace.Error(ZFILE_NAME, "lookup_xxxxxx" + ((AComponent)_WebOption).Text);
 // The option comes from the request: it reaches the where clause only when each of its columns is
 // one of the list columns above. Any other option filters nothing.
 bool on_offered = true;
